@@ -172,32 +172,32 @@ public class endcam : MonoBehaviour {
 						newIcon.parent=centerMap;
 					}
 					
-					// On the last segment the final entry has no segment of its own, so its icon
-					// is placed here.
-					if(i==typeLog.logEntries.Count-2){
-						
-						if(typeLog.logEntries[i+1].astre=="planet" && typeLog.logEntries[i+1].log==string.Empty){
-							Transform newIcon=(Instantiate(planetIcon, typeLog.logEntries[i+1].coordinates, Quaternion.identity)) as Transform;
-							newIcon.parent=centerMap;
-
-							cumulativeBounds.Encapsulate(typeLog.logEntries[i+1].coordinates);
-						}else if(typeLog.logEntries[i+1].astre=="planet"){
-							Transform newIcon=(Instantiate(miniPlanet, typeLog.logEntries[i+1].coordinates, Quaternion.identity)) as Transform;
-							newIcon.GetComponentInChildren<TextMesh>().text=typeLog.logEntries[i+1].log;
-							TextMesh logmap=newIcon.GetComponentInChildren<TextMesh>();
-							logmap.text+=" \n "+typeLog.logEntries[i+1].coordinates.x+"·"+typeLog.logEntries[i+1].coordinates.y+"·"+typeLog.logEntries[i+1].coordinates.z;
-							generatePlanet(newIcon.Find("planet"),typeLog.logEntries[i+1].coordinates);
-							newIcon.parent=centerMap;
-							cumulativeBounds.Encapsulate(typeLog.logEntries[i+1].coordinates);
-						}else if(typeLog.logEntries[i+1].astre=="asteroids"){
-							Transform newIcon=(Instantiate(asteroidIcon, typeLog.logEntries[i+1].coordinates, Quaternion.identity)) as Transform;
-							newIcon.parent=centerMap;
-							cumulativeBounds.Encapsulate(typeLog.logEntries[i+1].coordinates);
-						}
-					}
-					// Entries whose type matches none of the cases still widen the bounds.
-					cumulativeBounds.Encapsulate(typeLog.logEntries[i].coordinates);
 				}
+				// On the last segment the final entry has no segment of its own, so its icon
+				// is placed here.
+				if(i==typeLog.logEntries.Count-2){
+					
+					if(typeLog.logEntries[i+1].astre=="planet" && typeLog.logEntries[i+1].log==string.Empty){
+						Transform newIcon=(Instantiate(planetIcon, typeLog.logEntries[i+1].coordinates, Quaternion.identity)) as Transform;
+						newIcon.parent=centerMap;
+
+						cumulativeBounds.Encapsulate(typeLog.logEntries[i+1].coordinates);
+					}else if(typeLog.logEntries[i+1].astre=="planet"){
+						Transform newIcon=(Instantiate(miniPlanet, typeLog.logEntries[i+1].coordinates, Quaternion.identity)) as Transform;
+						newIcon.GetComponentInChildren<TextMesh>().text=typeLog.logEntries[i+1].log;
+						TextMesh logmap=newIcon.GetComponentInChildren<TextMesh>();
+						logmap.text+=" \n "+typeLog.logEntries[i+1].coordinates.x+"·"+typeLog.logEntries[i+1].coordinates.y+"·"+typeLog.logEntries[i+1].coordinates.z;
+						generatePlanet(newIcon.Find("planet"),typeLog.logEntries[i+1].coordinates);
+						newIcon.parent=centerMap;
+						cumulativeBounds.Encapsulate(typeLog.logEntries[i+1].coordinates);
+					}else if(typeLog.logEntries[i+1].astre=="asteroids"){
+						Transform newIcon=(Instantiate(asteroidIcon, typeLog.logEntries[i+1].coordinates, Quaternion.identity)) as Transform;
+						newIcon.parent=centerMap;
+						cumulativeBounds.Encapsulate(typeLog.logEntries[i+1].coordinates);
+					}
+				}
+				// Entries whose type matches none of the cases still widen the bounds.
+				cumulativeBounds.Encapsulate(typeLog.logEntries[i].coordinates);
 			}
 			provCenter=cumulativeBounds.center;
 		}
@@ -317,7 +317,8 @@ public class endcam : MonoBehaviour {
 				// Turns the camera back toward the world origin by at most one radian per second.
 				transform.forward = Vector3.RotateTowards(transform.forward,Vector3.zero-transform.position,Time.fixedDeltaTime,1f);
 
-				if(Input.GetKey("p")) {
+				if(canScreen && Input.GetKey("p")) {
+					Application.CaptureScreenshot("journey.png", 2);
 					hasScreened=true;
 				}
 

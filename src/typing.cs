@@ -151,7 +151,8 @@ public class typing : MonoBehaviour {
 
 								// Uses the collider's unscaled radius. If several scenery
 								// colliders overlap, the last one found wins. If none is found,
-								// currentScenery keeps its previous value.
+								// currentScenery stays null and the ship's viewpoint is used.
+								warpFov.currentScenery = null;
 								Collider[] hitColliders = Physics.OverlapSphere(shipVisu.position, shipVisu.GetComponent<SphereCollider>().radius);
 								int i = 0;
 								while (i < hitColliders.Length) {
