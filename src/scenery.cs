@@ -20,7 +20,7 @@ public class scenery : MonoBehaviour {
 		transform.rotation = Quaternion.FromToRotation(child.position - transform.position, worldSpacePos - transform.position) * transform.rotation;
 
 		// The same planet, seed and instance always give the same picture.
-		int i = (int)(planetGen.seed + planetGen.coordinates.x + 3*planetGen.coordinates.y + 7*planetGen.coordinates.z) * nbInstance % planetGen.sceneryTextures.Count;
+		int i = ((int)(planetGen.seed + planetGen.coordinates.x + planetGen.coordinates.y + planetGen.coordinates.z) + nbInstance) % planetGen.sceneryTextures.Count;
 		child.renderer.material.mainTexture = planetGen.sceneryTextures[i];
 		if(planetGen.sceneryLights[i] != null){
 			child.Find("lights").GetComponent<SpriteRenderer>().sprite = planetGen.sceneryLights[i];
