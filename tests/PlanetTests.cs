@@ -84,7 +84,7 @@ public class PlanetTests {
 		Vector3 away = new[] { Vector3.up, -Vector3.up, Vector3.right, -Vector3.right, Vector3.forward, -Vector3.forward }
 			.OrderBy(d => -Places.Min(p => Vector3.Angle(d, p.position))).First();
 		Anchor.rotation = Quaternion.FromToRotation(Vector3.up, away);
-		Assert.Empty(Physics.OverlapSphere(Ship.position, 1).Where(c => c.tag == "scenery"));
+		Assert.DoesNotContain(Physics.OverlapSphere(Ship.position, 1), c => c.tag == "scenery");
 		Play.Type("disembark\n");
 		Play.Seconds(1.1f);
 		Assert.Equal(Ship.GetComponentInChildren<cameraPoint>().transform.position, camera.position);
