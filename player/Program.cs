@@ -10,8 +10,7 @@ public static class Program {
 
 	public static int Main(string[] args) {
 		Scenes.Register();
-		int index;
-		Engine.LoadLevel(args.Length == 0 ? "menu" : int.TryParse(args[0], out index) ? (object)index : args[0]);
+		Engine.LoadLevel(args.Length == 0 ? "menu" : args[0]);
 
 		var keys = new ConcurrentQueue<KeyCode>();
 		bool ended = false;

@@ -150,7 +150,6 @@ public static class Scenes {
 			Engine.AddEvent(shutter, e, 1, e);
 
 		typing typer = typed.gameObject.AddComponent<typing>();
-		typer.shipMove = ship.transform;
 		typer.shipVisu = ship.transform;
 		typer.blackStuff = blackStuff.transform;
 		typer.warpText1 = prompt.transform;

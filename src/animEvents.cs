@@ -27,8 +27,9 @@ public class animEvents : MonoBehaviour {
 
 	void closeToSceneryInteraction () {
 		sceneryText = warpFov.currentScenery.transform.parent.GetComponent<scenery>().interactionText;
-		Camera.main.GetComponentInChildren<typing>().tempText = sceneryText;
-		Camera.main.GetComponentInChildren<typing>().displayText();
+		typing prompt = Camera.main.GetComponentInChildren<typing>();
+		prompt.tempText = sceneryText;
+		prompt.displayText();
 	}
 
 	// The new place is built behind the closed shutter.

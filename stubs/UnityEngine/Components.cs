@@ -127,9 +127,12 @@ namespace UnityEngine {
 			}
 		}
 
+		/// <summary>A point in the camera's own axes: z ahead, y up.</summary>
+		internal Vector3 InView(Vector3 point) { return Quaternion.Inverse(transform.rotation) * (point - transform.position); }
+
 		/// <summary>Whether a point lies in front of the camera, within its field of view (16:9).</summary>
 		internal bool Sees(Vector3 point) {
-			Vector3 v = Quaternion.Inverse(transform.rotation) * (point - transform.position);
+			Vector3 v = InView(point);
 			if (v.z <= 0) return false;
 			float tan = (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 			return Math.Abs(v.y) <= v.z * tan && Math.Abs(v.x) <= v.z * tan * 16f / 9f;

@@ -14,11 +14,11 @@ namespace UnityEngine {
 	public static class Engine {
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<GameObject> pendingDestroy = new List<GameObject>();
-		static List<KeyValuePair<int, KeyValuePair<Animator, string>>> due = new List<KeyValuePair<int, KeyValuePair<Animator, string>>>();
+		static List<(int frame, Animator animator, string method)> due = new List<(int frame, Animator animator, string method)>();
 		static Dictionary<int, Action> builders = new Dictionary<int, Action>();
-		static Dictionary<string, int> levelNames = new Dictionary<string, int>();
+		internal static Dictionary<string, int> levelNames = new Dictionary<string, int>();
 		static List<MonoBehaviour> toAwake;
-		internal static object pendingLevel;
+		internal static int pendingLevel = -1;
 		internal static int levelFrame;
 		internal static HashSet<KeyCode> keys = new HashSet<KeyCode>();
 
@@ -33,15 +33,17 @@ namespace UnityEngine {
 			levelNames[name] = index;
 		}
 
+		public static void LoadLevel(string name) { LoadLevel(levelNames[name]); }
+
 		/// <summary>Removes every object of the level, then builds the level; Awake runs once the
 		/// builder has returned, as every object of a loaded scene exists first.</summary>
-		public static void LoadLevel(object level) {
+		public static void LoadLevel(int index) {
 			foreach (GameObject go in objects) go.destroyed = true;
 			objects.Clear();
 			pendingDestroy.Clear();
 			due.Clear();
 			levelFrame = 0;
-			loadedLevel = level is string ? levelNames[(string)level] : (int)level;
+			loadedLevel = index;
 			toAwake = new List<MonoBehaviour>();
 			builders[loadedLevel]();
 			List<MonoBehaviour> built = toAwake;
@@ -70,20 +72,22 @@ namespace UnityEngine {
 			foreach (GameObject go in objects.ToArray())
 				foreach (Component c in go.components.ToArray())
 					if (c is MonoBehaviour) behaviours.Add((MonoBehaviour)c);
+			// Objects are only removed at the end of the frame, so none of these is gone before then.
 			foreach (MonoBehaviour b in behaviours)
-				if (!b.started && b.enabled && b != null) { b.started = true; Call(b, "Start"); }
-			foreach (MonoBehaviour b in behaviours) if (b.started && b.enabled && b != null) Call(b, "FixedUpdate");
-			foreach (MonoBehaviour b in behaviours) if (b.started && b.enabled && b != null) Call(b, "Update");
-			foreach (var e in due.FindAll(e => e.Key <= levelFrame)) {
+				if (!b.started && b.enabled) { b.started = true; Call(b, "Start"); }
+			foreach (MonoBehaviour b in behaviours) if (b.started && b.enabled) Call(b, "FixedUpdate");
+			foreach (MonoBehaviour b in behaviours) if (b.started && b.enabled) Call(b, "Update");
+			foreach (var e in due.FindAll(e => e.frame <= levelFrame)) {
 				due.Remove(e);
-				foreach (Component c in e.Value.Key.gameObject.components.ToArray())
-					if (c is MonoBehaviour && c != null) Call((MonoBehaviour)c, e.Value.Value);
+				if (e.animator == null) continue;
+				foreach (Component c in e.animator.gameObject.components.ToArray())
+					if (c is MonoBehaviour) Call((MonoBehaviour)c, e.method);
 			}
 			foreach (GameObject go in pendingDestroy) Remove(go);
 			pendingDestroy.Clear();
-			if (pendingLevel != null) {
-				object level = pendingLevel;
-				pendingLevel = null;
+			if (pendingLevel >= 0) {
+				int level = pendingLevel;
+				pendingLevel = -1;
 				LoadLevel(level);
 			}
 		}
@@ -99,7 +103,7 @@ namespace UnityEngine {
 				if (text == null || go.renderer == null || !go.renderer.enabled || text.plainText == string.Empty) continue;
 				Camera seen = cameras.Find(c => c.Sees(go.transform.position));
 				if (seen == null) continue;
-				Vector3 v = Quaternion.Inverse(seen.transform.rotation) * (go.transform.position - seen.transform.position);
+				Vector3 v = seen.InView(go.transform.position);
 				texts.Add(new KeyValuePair<float, string>(-v.y / v.z, text.plainText));
 			}
 			// From the top of the screen down.
@@ -114,7 +118,7 @@ namespace UnityEngine {
 		internal static void Trigger(Animator animator, string trigger) {
 			foreach (AnimationEvent e in animator.events)
 				if (e.trigger == trigger)
-					due.Add(new KeyValuePair<int, KeyValuePair<Animator, string>>(levelFrame + (int)Math.Round(e.seconds / Time.deltaTime), new KeyValuePair<Animator, string>(animator, e.method)));
+					due.Add((levelFrame + (int)Math.Round(e.seconds / Time.deltaTime), animator, e.method));
 		}
 
 		/// <summary>Calls a method by name, public or not; an exception is written to standard
@@ -133,7 +137,6 @@ namespace UnityEngine {
 			foreach (Transform child in go.transform.children.ToArray()) Remove(child.gameObject);
 		}
 
-		internal static int LevelIndex(string name) { return levelNames[name]; }
 	}
 
 	public static class Time {
@@ -167,7 +170,7 @@ namespace UnityEngine {
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		/// <summary>Takes effect at the end of the frame.</summary>
 		public static void LoadLevel(int index) { Engine.pendingLevel = index; }
-		public static void LoadLevel(string name) { Engine.pendingLevel = Engine.LevelIndex(name); }
+		public static void LoadLevel(string name) { LoadLevel(Engine.levelNames[name]); }
 		/// <summary>No browser here: the address is told.</summary>
 		public static void OpenURL(string url) { Engine.Report("open: " + url); }
 		public static void Quit() { Engine.quit = true; }
@@ -208,22 +211,19 @@ namespace UnityEngine {
 			return folder = "Resources";
 		}
 
-		/// <summary>The first pixel of an 8-bit RGB or RGBA PNG: whatever the row's filter, the first
-		/// pixel of the first row is stored as it is.</summary>
+		/// <summary>The first pixel of an 8-bit RGBA PNG, as the placeholders are: whatever the row's
+		/// filter, the first pixel of the first row is stored as it is.</summary>
 		static Color FirstPixel(byte[] png) {
 			var data = new MemoryStream();
-			int colourType = 6;
 			for (int at = 8; at + 8 <= png.Length;) {
 				int length = png[at] << 24 | png[at + 1] << 16 | png[at + 2] << 8 | png[at + 3];
-				string kind = System.Text.Encoding.ASCII.GetString(png, at + 4, 4);
-				if (kind == "IHDR") colourType = png[at + 17];
-				if (kind == "IDAT") data.Write(png, at + 8, length);
+				if (System.Text.Encoding.ASCII.GetString(png, at + 4, 4) == "IDAT") data.Write(png, at + 8, length);
 				at += 12 + length;
 			}
 			data.Position = 0;
 			byte[] row = new byte[5];
-			using (var z = new ZLibStream(data, CompressionMode.Decompress)) z.ReadAtLeast(row, colourType == 6 ? 5 : 4, false);
-			return new Color(row[1] / 255f, row[2] / 255f, row[3] / 255f, colourType == 6 ? row[4] / 255f : 1);
+			using (var z = new ZLibStream(data, CompressionMode.Decompress)) z.ReadExactly(row);
+			return new Color(row[1] / 255f, row[2] / 255f, row[3] / 255f, row[4] / 255f);
 		}
 	}
 }

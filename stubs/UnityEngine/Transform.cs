@@ -66,7 +66,6 @@ namespace UnityEngine {
 		}
 		public Transform FindChild(string name) { return Find(name); }
 		public Transform GetChild(int index) { return children[index]; }
-		public int childCount { get { return children.Count; } }
 
 		/// <summary>Walks a copy of the children, so they may be destroyed on the way.</summary>
 		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
