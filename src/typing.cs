@@ -237,8 +237,9 @@ public class typing : MonoBehaviour {
 			}
 			
 			else {
-				// The lockout neither counts down nor accepts keys while warping.
-				if (!warpCoord) {
+				// The lockout neither counts down nor accepts keys while warping or while the log
+				// prompt is open.
+				if (!warpCoord && !entryLog) {
 					if (Input.anyKeyDown) {
 						currentText = string.Empty;
 						textmesh.text = string.Empty;

@@ -103,6 +103,8 @@ public class PlanetTests {
 		Assert.Contains("write in your log? yes / no", Play.Screen);
 		Play.Type("maybe\n");
 		Assert.Equal("*_command_unknown", Play.Get<TextMesh>("logText").text);
+		// The command prompt stays locked and keeps the age while the log prompt has the keys.
+		Assert.Equal("You are young.", Play.Get<TextMesh>("typingText").text);
 		Play.Seconds(1.1f);
 		Play.Type("no\n");
 		Assert.DoesNotContain("write in your log? yes / no", Play.Screen);
