@@ -173,7 +173,7 @@ public class menuType : MonoBehaviour {
 			timerCantType += Time.deltaTime;
 			if(timerCantType >= timerCantTypeAfterMistake){
 				canType = true;
-				textmesh.text = "_";
+				textmesh.text = tempText + "_";
 			}
 		}
 		}

@@ -85,6 +85,11 @@ public class MenuTests {
 		Assert.Contains("*_unknown_command_", Play.Screen);
 		Play.Seconds(0.2f);
 		Assert.Equal("_", Play.Get<TextMesh>("command line").text);
+
+		// Letters typed while it shows are kept on the line when it goes.
+		Play.Type("plya\npl");
+		Play.Seconds(1);
+		Assert.Equal("pl_", Play.Get<TextMesh>("command line").text);
 	}
 
 	[Fact]
