@@ -7,6 +7,6 @@ using UnityEngine;
 public class lookAtMainCam : MonoBehaviour {
 
 	void Update () {
-		transform.LookAt(transform.position-Camera.main.transform.position);
+		transform.LookAt(2*transform.position-Camera.main.transform.position);
 	}
 }

@@ -74,6 +74,9 @@ public class EndTests {
 		Play.Frames(1);
 		Assert.Equal(new[] { "spaceShipIcon", "miniPlanet" }, Map.Where(t => t.tag == "resize").Select(t => t.name));
 		Assert.Contains("farewell  \n 10·11·13", Play.Screen);
+		// The label faces away from the camera, so it reads the right way round.
+		Transform label = Map.Single(t => t.name == "miniPlanet").GetComponentInChildren<TextMesh>().transform;
+		Assert.Equal(0, Vector3.Angle(label.position - Camera.main.transform.position, label.forward), 1);
 	}
 
 	[Fact]
