@@ -163,16 +163,16 @@ public class warpCoordPrompt : MonoBehaviour
                     warpTextHelp.GetComponent<MeshRenderer>().enabled = false;
                     warpTextValidation.GetComponent<MeshRenderer>().enabled = true;
 
+                    // Splits the six characters into three two-digit axes, each 0 to 99:
+                    // "123456" gives (12, 34, 56).
+                    Int32.TryParse(currentText.Substring(0, 2), out coordX);
+                    Int32.TryParse(currentText.Substring(2, 2), out coordY);
+                    Int32.TryParse(currentText.Substring(4, 2), out coordZ);
                     nextCoord = new Vector3(coordX, coordY, coordZ);
 
                     if (Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.KeypadEnter))
                     {
 
-                        // Splits the six characters into three two-digit axes, each 0 to 99:
-                        // "123456" gives (12, 34, 56).
-                        Int32.TryParse(currentText.Substring(0, 2), out coordX);
-                        Int32.TryParse(currentText.Substring(2, 2), out coordY);
-                        Int32.TryParse(currentText.Substring(4, 2), out coordZ);
                         planetGen.coordinates = new Vector3(coordX, coordY, coordZ);
                         textmesh.text = string.Empty;
                         this.currentText = string.Empty;
