@@ -286,7 +286,7 @@ public class endcam : MonoBehaviour {
 			// The first key press after the message only reveals the help texts; map controls
 			// start from the next frames.
 			if(!firstInput){
-				if(Input.anyKeyDown){
+				if(Input.anyKey){
 					firstInput=true;
 					GameObject.Find("textCam").renderer.enabled=true;
 					GameObject.Find("textQuit").renderer.enabled=true;
