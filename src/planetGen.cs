@@ -247,10 +247,10 @@ public class planetGen : MonoBehaviour {
 
 			//CREATE SCENERIES
 			nbSceneries = Mathf.Floor((seed * coordinates.x * coordinates.y + coordinates.z)%(maxSceneries + 1));
+			List<Vector3> listPos = new List<Vector3>();
 			for(int i = 0 ; i < nbSceneries ; i++){
 				Transform clone = Instantiate(sceneryPrefab,transform.position,Quaternion.identity) as Transform;
 				Vector3 pos = Vector3.zero;
-				List<Vector3> listPos = new List<Vector3>();
 				bool hasCreatedPos = false;
 				float error = 0;
 				while(!hasCreatedPos){
@@ -268,6 +268,7 @@ public class planetGen : MonoBehaviour {
 
 
 				}
+				listPos.Add(pos);
 				clone.GetComponent<scenery>().worldSpacePos = pos ;
 				Debug.DrawLine(pos,pos + Vector3.up,Color.red,2000);
 				clone.parent = contenerSceneries;
