@@ -206,7 +206,7 @@ public class typeLog : MonoBehaviour
 									// && binds tighter than ||, so the last-index test only guards
 									// the non-empty check.
 									if((i == logEntries.Count-1) && logEntries[i].log != string.Empty || (i < logEntries.Count-1)) {
-										currentText = logEntries[i].log;
+										currentText = logEntries[i].log.Replace("\n", string.Empty);
 										i = -1;
 									}
 								}
