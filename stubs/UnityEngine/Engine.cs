@@ -160,7 +160,7 @@ namespace UnityEngine {
 		public static bool GetKey(KeyCode key) { return GetKeyDown(key); }
 		public static bool GetKey(string name) { return GetKeyDown(name); }
 		public static bool anyKeyDown { get { return Engine.keys.Count > 0; } }
-		public static bool anyKey { get { return Engine.keys.Count > 0; } }
+		public static bool anyKey { get { return anyKeyDown; } }
 		/// <summary>No mouse here.</summary>
 		public static bool GetButtonDown(string button) { return false; }
 	}
