@@ -75,63 +75,56 @@ public class warpCoordPrompt : MonoBehaviour
                 if (isPressed)
                 {
 
-                    if (isPressed)
+                    // Backspace on an empty entry matches neither branch and is dropped.
+                    if (currentLetter == "backspace" && currentText.Length > 0)
                     {
+                        currentText = currentText.Remove(currentText.Length - 1);
+                        currentLetter = null;
 
-                        // Backspace on an empty entry matches neither branch and is dropped.
-                        if (currentLetter == "backspace" && currentText.Length > 0)
+                        // Rebuild the display with a separator before the third and fifth
+                        // characters: "123456" shows as "12·34·56".
+                        textmesh.text = string.Empty;
+                        for (int i = 0; i < currentText.Length; i++)
                         {
-                            currentText = currentText.Remove(currentText.Length - 1);
-                            currentLetter = null;
-
-                            // Rebuild the display with a separator before the third and fifth
-                            // characters: "123456" shows as "12·34·56".
-                            textmesh.text = string.Empty;
-                            for (int i = 0; i < currentText.Length; i++)
+                            if (i == 2 || i == 4)
                             {
-                                if (i == 2 || i == 4)
-                                {
-                                    textmesh.text += "·" + currentText[i];
-                                }
-                                else
-                                {
-                                    textmesh.text += currentText[i];
-                                }
+                                textmesh.text += "·" + currentText[i];
                             }
-
-
-                        }
-                        else if (currentLetter != null && currentLetter != "backspace")
-                        {
-                            currentText += currentLetter;
-                            currentLetter = null;
-
-                            textmesh.text = string.Empty;
-                            for (int i = 0; i < currentText.Length; i++)
+                            else
                             {
-                                if (i == 2 || i == 4)
-                                {
-                                    textmesh.text += "·" + currentText[i];
-                                }
-                                else
-                                {
-                                    textmesh.text += currentText[i];
-                                }
+                                textmesh.text += currentText[i];
                             }
                         }
 
-                        isPressed = false;
 
                     }
+                    else if (currentLetter != null && currentLetter != "backspace")
+                    {
+                        currentText += currentLetter;
+                        currentLetter = null;
 
+                        textmesh.text = string.Empty;
+                        for (int i = 0; i < currentText.Length; i++)
+                        {
+                            if (i == 2 || i == 4)
+                            {
+                                textmesh.text += "·" + currentText[i];
+                            }
+                            else
+                            {
+                                textmesh.text += currentText[i];
+                            }
+                        }
+                    }
+
+                    isPressed = false;
 
                     // Checked only in a frame that applied a key, so the entry stops at exactly
                     // six characters and the prompt leaves typing mode.
                     if (currentText.Length >= 6)
             {
                 prompting = false;
-                bool tryParse = Int32.TryParse(currentText, out coordout);
-                if (tryParse)
+                if (Int32.TryParse(currentText, out coordout))
                 {
                     isValid = true;
                     }
