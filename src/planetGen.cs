@@ -205,7 +205,7 @@ public class planetGen : MonoBehaviour {
 		transform.Find("0_planetModel").rotation = Random.rotation;
 		transform.Find("2_light").rotation = Random.rotation;
 
-		transform.Find("2_light").position = new Vector3(0,-0,0);
+		transform.Find("2_light").position = Vector3.zero;
 		// The light is pushed back along its own random forward axis by half the planet size,
 		// placing the sun opposite its light direction.
 		transform.Find("2_light").Translate(transform.Find("2_light").forward * (-0.5f* sizePlanet),Space.World);
